@@ -196,10 +196,7 @@ namespace Black.NBT
 				}
 			}
 
-			// Sort the values of the tag list.
-			tags.Sort();
-
-			// Add the sorted elements to the Root collection.
+			// Add the elements to the Root collection in the file's order.
 			foreach (Tag tag in tags)
 			{
 				output.Items.Add(tag);
