@@ -1,6 +1,6 @@
 /*
- * Hosts the options screen. The constructor loads the markup through InitializeComponent, and
- * because that markup declares no content, the control renders empty.
+ * Hosts the options screen over OptionsViewModel: the backup and last-file options, the server
+ * list and a close button. The constructor loads the markup through InitializeComponent.
  */
 using System.Windows.Controls;
 
