@@ -59,8 +59,9 @@ namespace Black.Minecraft.Editor.ViewModels.DataModels
 			if (e.PropertyName != "ID")
 				return;
 
-			TagCompound tag = ((InventoryItemDataModel)sender).GetData();
-			if (((InventoryItemDataModel)sender).IsNotChunk)
+			InventoryItemDataModel item = (InventoryItemDataModel)sender;
+			TagCompound tag = item.GetData();
+			if (item.IsNotChunk)
 			{
 				if (!_data.Items.Contains(tag))
 				{
