@@ -17,6 +17,8 @@ namespace Black.Minecraft.Editor.ViewModels.DataModels
 
 		#region Constructors
 
+		public ServerDefinitionDataModel() : this(new Models.ServerDefinition()) { }
+
 		public ServerDefinitionDataModel(Models.ServerDefinition data)
 		{
 			_data = data;
