@@ -168,7 +168,8 @@ namespace Black.Minecraft.Editor.Tests
 				Options.SetOptions(original);
 			}
 
-			ServerDefinitionDataModel server = new ServerDefinitionDataModel(new ServerDefinition { Name = "Test server", Directory = "worlds" });
+			// The Options view's new-item row builds a server this way.
+			ServerDefinitionDataModel server = new ServerDefinitionDataModel { Name = "Test server", Directory = "worlds" };
 			Main.ServerDefinitions.Add(server);
 			try
 			{
