@@ -324,7 +324,7 @@ namespace Black.NBT
 		/// <returns>A string value read from the memory stream.</returns>
 		internal static string ReadString(MemoryStream stream)
 		{
-			int length = ReadShort(stream);
+			int length = (ushort)ReadShort(stream);
 			EnsureAvailable(stream, length);
 			byte[] outputString = new byte[length];
 

@@ -63,6 +63,17 @@ namespace Black.NBT
       }
     }
 
+    /// <summary>
+    /// Copies this tag's fields into a new tag, without the PropertyChanged subscribers, so a
+    /// clone doesn't notify the original's listeners.
+    /// </summary>
+    protected new object MemberwiseClone()
+    {
+      Tag clone = (Tag)base.MemberwiseClone();
+      clone.PropertyChanged = null;
+      return clone;
+    }
+
     public static string ReadName(MemoryStream stream)
     {
       return NBTFile.ReadString(stream);

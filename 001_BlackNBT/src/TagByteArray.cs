@@ -110,6 +110,7 @@ namespace Black.NBT
 		public virtual TagByteArray Clone()
 		{
 			TagByteArray clone = this.MemberwiseClone() as TagByteArray;
+			clone._value = (byte[])_value?.Clone();
 			return clone;
 		}
 	}

@@ -72,8 +72,8 @@ namespace Black.NBT
 
     public virtual TagInt Clone()
     {
-      // MemberwiseClone also copies the PropertyChanged backing field, so the clone starts with
-      // the original's subscribers.
+      // Tag's MemberwiseClone leaves out the PropertyChanged subscribers, so the clone starts with
+      // none.
       TagInt tag = MemberwiseClone() as TagInt;
       return tag;
     }

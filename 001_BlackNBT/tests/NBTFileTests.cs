@@ -118,6 +118,7 @@ namespace Black.NBT.Tests
 			TagList listClone = ((TagList)root["numbers"]).Clone();
 			((TagInt)listClone[0]).Value = 99;
 			listClone.Items.Clear();
+			((TagByteArray)root["bytes"]).Clone().Value[0] = 9;
 			Assert.Equal(before, Dump(root));
 
 			var changes = new List<string>();
