@@ -137,6 +137,9 @@ namespace Black.Minecraft.Editor.Tests
 			Assert.Equal(TagType.Compound, list.Type);
 			Assert.Equal(332, ((TagShort)picked.GetData()["id"]).Value);
 			Assert.Equal(16, picked.Count);
+			Main.IsModified = false;
+			picked.Slot = SlotsEnum.Hotbar3;
+			Assert.True(Main.IsModified);
 
 			slots[SlotsEnum.Hotbar1].Definition = Main.ItemsDefinitionSource.First(p => p.Id == -1);
 			Assert.DoesNotContain(list.Items, p => ReferenceEquals(p, slots[SlotsEnum.Hotbar1].GetData()));

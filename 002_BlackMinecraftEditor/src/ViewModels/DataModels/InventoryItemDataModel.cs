@@ -125,6 +125,7 @@ namespace Black.Minecraft.Editor.ViewModels.DataModels
 					// A different slot can hold a different item, so the definition is looked up
 					// again.
 					GetItemDefinition();
+					MainViewModel.Instance.IsModified = true;
 				}
 			}
 		}
