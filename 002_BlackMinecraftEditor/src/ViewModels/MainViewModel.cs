@@ -678,11 +678,13 @@ namespace Black.Minecraft.Editor.ViewModels
 			if (_currentFile != null)
 			{
 				if (Save(_currentFile.Filename))
+				{
 					Title = String.Format("", Title);
+					// Only a written file clears the modified flag, through the field, not the
+					// property; RefreshTitle is called by hand to redraw the title without the "*".
+					_isModified = false;
+				}
 			}
-			// The modified flag is cleared through the field, not the property, and RefreshTitle
-			// is called by hand to redraw the title without the "*".
-			_isModified = false;
 			RefreshTitle();
 		}
 
@@ -700,12 +702,14 @@ namespace Black.Minecraft.Editor.ViewModels
 			if (saveFileDialog.ShowDialog() != true)
 				return;
 
-			// The file's name is changed before saving, so later saves and the title use the new
-			// path.
-			_currentFile.Filename = saveFileDialog.FileName;
-			if (Save(_currentFile.Filename))
+			// The file's name is changed once the new path is written, so later saves and the title
+			// use it; a failed save keeps the old path and the modified flag.
+			if (Save(saveFileDialog.FileName))
+			{
+				_currentFile.Filename = saveFileDialog.FileName;
 				Title = String.Format("", Title);
-			_isModified = false;
+				_isModified = false;
+			}
 			RefreshTitle();
 		}
 
@@ -779,7 +783,8 @@ namespace Black.Minecraft.Editor.ViewModels
 		{
 			try
 			{
-				if (_options.BackupFile)
+				// A Save As to a new file name has nothing there to back up.
+				if (_options.BackupFile && File.Exists(filename))
 					BackupFile(filename);
 
 				_currentFile.SaveAs(filename);
