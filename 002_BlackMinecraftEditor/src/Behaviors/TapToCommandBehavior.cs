@@ -296,6 +296,11 @@ namespace Black.Minecraft.Editor.Behaviors
 			{
 				TouchUpStoryboard.Begin();
 			}
+			// A finger that went down outside the element and slid onto it has no start point.
+			if (_startTouch == null)
+			{
+				return;
+			}
 			var duration = DateTime.Now.Subtract(_touchDownTime);
 			var timestamp = duration.TotalMilliseconds;
 			var endTouch = e.GetTouchPoint(Application.Current.MainWindow);

@@ -113,8 +113,9 @@ namespace Black.Minecraft.Editor.Behaviors
 
 		protected virtual void OnValueChanged(string oldValue, string newValue)
 		{
-			// A null new value leaves the current text as it is.
-			if (newValue != null)
+			// A null new value leaves the current text as it is, and so does a change while no
+			// TextBox is attached; OnAttached copies Value into the box.
+			if (newValue != null && AssociatedObject != null)
 			{
 				AssociatedObject.Text = newValue;
 			}

@@ -203,6 +203,8 @@ namespace Black.Minecraft.Editor.Behaviors
 				{
 					if (!ParallelMode)
 					{
+						// A switch-on while the storyboard still runs keeps one subscription.
+						ToggleOnStoryboard.Completed -= OnToggleOnStoryboardCompleted;
 						ToggleOnStoryboard.Completed += OnToggleOnStoryboardCompleted;
 					}
 					ToggleOnStoryboard.Begin();
@@ -215,12 +217,11 @@ namespace Black.Minecraft.Editor.Behaviors
 				{
 					if (b)
 					{
-						// With _isOn still holding the old state, there are three cases. Switching
-						// off runs the command now. Switching on runs it now only in ParallelMode.
-						// Switching on without ParallelMode and without an on storyboard never
-						// runs it. The same CommandParameter is used every time, so the command is
-						// not told the direction.
-						if (_isOn || ParallelMode)
+						// With _isOn still holding the old state, switching off runs the command
+						// now. Switching on runs it now in ParallelMode or when there is no on
+						// storyboard to wait for. The same CommandParameter is used every time, so
+						// the command is not told the direction.
+						if (_isOn || ParallelMode || ToggleOnStoryboard == null)
 						{
 							Command.Execute(CommandParameter);
 						}
@@ -316,6 +317,11 @@ namespace Black.Minecraft.Editor.Behaviors
 		/// <param name="e"></param>
 		private void OnTouchUp(object sender, TouchEventArgs e)
 		{
+			// A finger that went down outside the element and slid onto it has no start point.
+			if (_startTouch == null)
+			{
+				return;
+			}
 			var duration = DateTime.Now.Subtract(_touchDownTime);
 			var timestamp = duration.TotalMilliseconds;
 			var endTouch = e.GetTouchPoint(Application.Current.MainWindow);
