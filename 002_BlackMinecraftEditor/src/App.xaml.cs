@@ -1,6 +1,6 @@
 /*
  * Markup opens the main view at startup and sends unhandled UI-thread exceptions to a handler that
- * shows their message but leaves Handled false, so they stay unhandled.
+ * shows their message and marks them handled, so the editor keeps running.
  */
 using System;
 using System.Windows;
@@ -15,6 +15,7 @@ namespace Black.Minecraft.Editor {
         private void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e) {
             if (e.Exception != null) {
                 MessageBox.Show(e.Exception.Message, "Error", MessageBoxButton.OK);
+                e.Handled = true;
             }
         }
     }
