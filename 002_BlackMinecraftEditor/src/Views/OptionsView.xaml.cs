@@ -9,7 +9,7 @@ namespace Black.Minecraft.Editor.Views {
     /// Represents the options view for the Minecraft editor application. This view provides functionality
     /// for configuring and managing application preferences within the Minecraft editing environment.
     /// </summary>
-    public partial class OptionsView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class OptionsView : UserControl {
 
         public OptionsView() {
             this.InitializeComponent();
