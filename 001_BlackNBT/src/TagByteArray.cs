@@ -71,7 +71,7 @@ namespace Black.NBT
 		/// </summary>
 		/// <param name="stream">The stream to read the tag from.</param>
 		/// <returns>A TagByteArray tag containing any name and value read from the stream.</returns>
-		public static new TagByteArray Read(MemoryStream stream)
+		public static TagByteArray Read(MemoryStream stream)
 		{ return Read(stream, true); }
 		/// <summary>
 		/// Reads a TagByteArray tag and its value from an NBT stream.

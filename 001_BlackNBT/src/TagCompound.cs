@@ -155,7 +155,7 @@ namespace Black.NBT
 		/// </summary>
 		/// <param name="stream">The stream to read the tag from.</param>
 		/// <returns>A TagCompound tag containing any name and value read from the stream.</returns>
-		public static new TagCompound Read(MemoryStream stream)
+		public static TagCompound Read(MemoryStream stream)
 		{ return Read(stream, true); }
 		/// <summary>
 		/// Reads a TagCompound tag and its value from an NBT stream.

@@ -127,7 +127,7 @@ namespace Black.NBT
 		/// </summary>
 		/// <param name="stream">The stream to read the tag from.</param>
 		/// <returns>A TagList tag containing any name and value read from the stream.</returns>
-		public static new TagList Read(MemoryStream stream)
+		public static TagList Read(MemoryStream stream)
 		{ return Read(stream, true); }
 		/// <summary>
 		/// Reads a TagList tag and its value from an NBT stream.
