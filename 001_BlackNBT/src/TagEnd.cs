@@ -32,7 +32,7 @@ namespace Black.NBT
 		}
 		internal static void WriteTagEnd(MemoryStream stream)
 		{
-			stream.WriteByte(0);
+			stream.WriteByte((byte)TagType.End);
 		}
 
 		//***************************
