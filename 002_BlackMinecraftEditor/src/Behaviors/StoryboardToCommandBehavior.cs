@@ -19,7 +19,7 @@ namespace Black.Minecraft.Editor.Behaviors
 		/// <summary>
 		/// 绑定目标命令
 		/// </summary>
-		public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(StoryboardToCommandBehavior), new UIPropertyMetadata((PropertyChangedCallback)null));
+		public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(StoryboardToCommandBehavior), new UIPropertyMetadata(null));
 
 		/// <summary>
 		/// 绑定参数
@@ -29,7 +29,7 @@ namespace Black.Minecraft.Editor.Behaviors
 		/// <summary>
 		/// 绑定事件
 		/// </summary>
-		public static readonly DependencyProperty StoryboardNameProperty = DependencyProperty.Register("StoryboardName", typeof(string), typeof(StoryboardToCommandBehavior), new UIPropertyMetadata((PropertyChangedCallback)null));
+		public static readonly DependencyProperty StoryboardNameProperty = DependencyProperty.Register("StoryboardName", typeof(string), typeof(StoryboardToCommandBehavior), new UIPropertyMetadata(null));
 
 		#endregion
 
