@@ -189,10 +189,10 @@ namespace Black.Minecraft.Editor.Behaviors
 			// With PassTouchArgs, the release event's args go to both CanExecute and Execute;
 			// these are MouseButtonEventArgs or TouchEventArgs. Otherwise CommandParameter goes to
 			// both.
-			bool b = Command != null && (PassTouchArgs ? Command.CanExecute(parameter) : Command.CanExecute(CommandParameter));
+			bool canExecute = Command != null && (PassTouchArgs ? Command.CanExecute(parameter) : Command.CanExecute(CommandParameter));
 			if (Command != null)
 			{
-				if (b)
+				if (canExecute)
 				{
 					if (PassTouchArgs)
 					{
@@ -240,10 +240,10 @@ namespace Black.Minecraft.Editor.Behaviors
 				// If no mouse down was recorded, _mouseDownTime is still DateTime.MinValue, so the
 				// elapsed time is huge and the command is skipped.
 				var duration = DateTime.Now.Subtract(_mouseDownTime);
-				var timestamp = duration.TotalMilliseconds;
+				var elapsedMilliseconds = duration.TotalMilliseconds;
 				// The test is strictly below the limit: with the default 200, a 150 ms click fires
 				// and a 200 ms click does not.
-				if (timestamp < _maxDuration)
+				if (elapsedMilliseconds < _maxDuration)
 				{
 					ExecuteCommand(e);
 				}
@@ -302,15 +302,15 @@ namespace Black.Minecraft.Editor.Behaviors
 				return;
 			}
 			var duration = DateTime.Now.Subtract(_touchDownTime);
-			var timestamp = duration.TotalMilliseconds;
+			var elapsedMilliseconds = duration.TotalMilliseconds;
 			var endTouch = e.GetTouchPoint(Application.Current.MainWindow);
-			Point sP = new Point(_startTouch.Position.X, _startTouch.Position.Y);
-			Point eP = new Point(endTouch.Position.X, endTouch.Position.Y);
+			Point startPoint = new Point(_startTouch.Position.X, _startTouch.Position.Y);
+			Point endPoint = new Point(endTouch.Position.X, endTouch.Position.Y);
 			// Example: down at (100,100) and up at (109,112) gives a vector of length 15. That
 			// passes the default limit because this check is inclusive; unlike the mouse path,
 			// both limits here use <=.
-			var diff = sP - eP;
-			if (timestamp <= _maxDuration && diff.Length <= _maxLength)
+			var diff = startPoint - endPoint;
+			if (elapsedMilliseconds <= _maxDuration && diff.Length <= _maxLength)
 			{
 				ExecuteCommand(e);
 			}

@@ -187,14 +187,14 @@ namespace Black.Minecraft.Editor.Behaviors
 		/// </summary>
 		private void ExecuteCommand()
 		{
-			// When there is no command, b stays true, so the toggle and its animations still run;
-			// the condition below reduces to b.
-			var b = true;
+			// When there is no command, canExecute stays true, so the toggle and its animations still
+			// run; the condition below reduces to canExecute.
+			var canExecute = true;
 			if (Command != null)
 			{
-				b = Command.CanExecute(CommandParameter);
+				canExecute = Command.CanExecute(CommandParameter);
 			}
-			if ((Command != null && b != false) || Command == null)
+			if ((Command != null && canExecute != false) || Command == null)
 			{
 				// When switching on outside ParallelMode, the command is deferred until the on
 				// storyboard completes. At that point OnToggleOnStoryboardCompleted asks
@@ -215,7 +215,7 @@ namespace Black.Minecraft.Editor.Behaviors
 				}
 				if (Command != null)
 				{
-					if (b)
+					if (canExecute)
 					{
 						// With _isOn still holding the old state, switching off runs the command
 						// now. Switching on runs it now in ParallelMode or when there is no on
@@ -258,9 +258,9 @@ namespace Black.Minecraft.Editor.Behaviors
 			if (!_isTouching)
 			{
 				var duration = DateTime.Now.Subtract(_mouseDownTime);
-				var timestamp = duration.TotalMilliseconds;
+				var elapsedMilliseconds = duration.TotalMilliseconds;
 				// The limit is inclusive: with the default 200, a 200 ms click still toggles.
-				if (timestamp <= _maxDuration)
+				if (elapsedMilliseconds <= _maxDuration)
 				{
 					ExecuteCommand();
 				}
@@ -323,14 +323,14 @@ namespace Black.Minecraft.Editor.Behaviors
 				return;
 			}
 			var duration = DateTime.Now.Subtract(_touchDownTime);
-			var timestamp = duration.TotalMilliseconds;
+			var elapsedMilliseconds = duration.TotalMilliseconds;
 			var endTouch = e.GetTouchPoint(Application.Current.MainWindow);
-			Point sP = new Point(_startTouch.Position.X, _startTouch.Position.Y);
-			Point eP = new Point(endTouch.Position.X, endTouch.Position.Y);
+			Point startPoint = new Point(_startTouch.Position.X, _startTouch.Position.Y);
+			Point endPoint = new Point(endTouch.Position.X, endTouch.Position.Y);
 			// Example: a 10-by-10 move has length about 14.1, under the default 15, so it still
 			// toggles if it lasted at most 200 ms.
-			var diff = sP - eP;
-			if (timestamp <= _maxDuration && diff.Length <= _maxLength)
+			var diff = startPoint - endPoint;
+			if (elapsedMilliseconds <= _maxDuration && diff.Length <= _maxLength)
 			{
 				ExecuteCommand();
 			}
