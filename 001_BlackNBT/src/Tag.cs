@@ -51,7 +51,7 @@ namespace Black.NBT
       WriteToStream(stream, false);
     }
 
-    internal virtual void WriteToStream(MemoryStream stream, bool writeName)
+    internal virtual void WriteToStream(MemoryStream stream, bool fromList)
     {
     }
 

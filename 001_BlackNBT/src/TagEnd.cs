@@ -26,7 +26,7 @@ namespace Black.NBT
 		// Internal Methods
 		//***************************
 
-		internal override void WriteToStream(MemoryStream stream, bool writeName)
+		internal override void WriteToStream(MemoryStream stream, bool fromList)
 		{
 			stream.WriteByte((byte)TagType);
 		}
