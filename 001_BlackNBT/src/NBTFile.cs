@@ -254,15 +254,15 @@ namespace Black.NBT
 		/// <returns>A float value read from the memory stream.</returns>
 		internal static float ReadFloat(MemoryStream stream)
 		{
-			byte[] readInt = new byte[4];
-			stream.Read(readInt, 0, readInt.Length);
+			byte[] readFloat = new byte[4];
+			stream.Read(readFloat, 0, readFloat.Length);
 
 			if (BitConverter.IsLittleEndian)
 			{
 				// Expected Float Format: [0x00, 0x00, 0x00, 0x00] Big-Endian
-				Array.Reverse(readInt);
+				Array.Reverse(readFloat);
 			}
-			return BitConverter.ToSingle(readInt, 0);
+			return BitConverter.ToSingle(readFloat, 0);
 		}
 		/// <summary>
 		/// Reads an integer from the provided memory stream.
